@@ -11,6 +11,7 @@ using Microsoft.ML;
 using System.IO.Ports;
 using System.Management;
 using ScottPlot;
+using Line = System.Windows.Shapes.Line;
 using System.Net.Http.Headers;
 
 

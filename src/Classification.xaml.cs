@@ -1,4 +1,3 @@
-using SyveRex.CustomCharts;
 using Microsoft.ML;
 using Microsoft.ML.Data;
 using ScottPlot;
@@ -8,8 +7,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Windows;
 using System.Windows.Controls;
-using static Teddy.Load_File_Data;
-using static Teddy.PD_Data_Analys;
 
 namespace Teddy
 {
