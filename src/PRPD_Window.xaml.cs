@@ -96,9 +96,9 @@ namespace Teddy {
             // outside it are ignored.
             if (mousePosition.X > myCanvas.ActualWidth * .1 && mousePosition.Y > myCanvas.ActualHeight * .1 && mousePosition.X < myCanvas.ActualWidth * .85 && mousePosition.Y < myCanvas.ActualHeight * .9) {
                 UInt64 xPos = 0;
-                // Maps the click x within the 80 % plot span to a cycle index. Example: 1000
+                // Maps the click x within the 75 % plot span to a cycle index. Example: 1000
                 // cycles, a click at 50 % of the span gives 500.
-                UInt64 xTarget = (UInt64)(DData.Data.Count * (mousePosition.X - x_width * .1) / (x_width * .8));
+                UInt64 xTarget = (UInt64)(DData.Data.Count * (mousePosition.X - x_width * .1) / (x_width * .75));
                 double DataVoltage = 0.0;
                 foreach (PD_Cycle e1 in DData.Data) {
                     xPos++;
@@ -934,9 +934,8 @@ namespace Teddy {
                 double LasTime = 0;
 
                 foreach (PD_Cycle data1 in Data.Data) {
-                    // xpos is advanced by passed_cycles both before and after the pulses of a
-                    // cycle are read, so the pulse times of one cycle count the skip once and the
-                    // next cycle counts it twice.
+                    // xpos is advanced by passed_cycles before the pulses of a cycle are read, so
+                    // the pulses of consecutive cycles lie 20 ms apart.
                     xpos = xpos + data1.passed_cycles;
                     if (((PD_Data)Data).resolution == 8) {
                         foreach (PD_Puls pulses in data1.Pulses) {
@@ -1008,7 +1007,6 @@ namespace Teddy {
                             }
                         }
                     }
-                    xpos = xpos + data1.passed_cycles;
                 }
             }
 
