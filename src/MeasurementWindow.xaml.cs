@@ -47,8 +47,16 @@ namespace Teddy
         {
             if (measuring) return;
 
+            // A measurement starts a new set, with the header that MainWindow gives a new set.
             Data.Data.Clear();
+            Data.Name = "";
             Data.Date = DateTime.Now.ToString();
+            Data.Calibration_factor_Charge = Properties.Settings.Default.CalibrationFaktorCharge;
+            Data.Calibration_factor_Voltage = Properties.Settings.Default.CalibrationFaktorVoltage;
+            Data.TE_Einsatz = 0;
+            Data.TE_Aussatz = 0;
+            Data.Max_Voltage = 0;
+            Data.Min_Voltage = 0;
             myserialPort!.Open();
             myserialPort.Write("S"); // start
             measuring = true;
