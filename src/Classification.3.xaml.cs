@@ -75,6 +75,7 @@ namespace Teddy
         private async void Trainnext_Click(object sender, RoutedEventArgs e)
         {
             Trainnext.Visibility = Visibility.Visible;
+            Trainnext.IsEnabled = false;
             NextTrainingClass++;
             LoadingProgressBar.Visibility = Visibility.Visible;
             // Modus 2 trains with argument 1, every other Modus value trains with argument 2.
@@ -93,6 +94,7 @@ namespace Teddy
                 });
             }
             LoadingProgressBar.Visibility = Visibility.Hidden;
+            Trainnext.IsEnabled = true;
         }
 
       /// <summary>
@@ -201,7 +203,7 @@ namespace Teddy
             if((Maxvoltage < 2.0) && (SpVariation == 1))
             {
                 MessageBox.Show("Ups: Data.TE_Einsatz < 2 kV. Please check.\n You can set PD Inception and Extinction Voltage by mouse click in the PRPT-diagram !!!  ");
-                SpVariation = 0; te_muster.structur_type = 0; // falls keine Spannungserhöhung Data enthalten wird !!!!!!!!!!
+                SpVariation = 0; te_muster.structur_type = 0; Segm = 1; // falls keine Spannungserhöhung Data enthalten wird !!!!!!!!!!
             }
 
             i64 = 0;
@@ -220,9 +222,9 @@ namespace Teddy
                 for (i = 0; i <= 6; i++) {
                     za[i] = zb[i] = zc[i] = zn[i] = zcc[i] = znn[i] = 0.0;
                 }
-                // Each skipped cycle adds one full phase span of 65535 to the previous angle, so
+                // Each passed cycle takes one full phase span of 65535 off the previous angle, so
                 // dphi stays positive across cycle gaps instead of going negative.
-                if(profile.passed_cycles > 1) winkelold += profile.passed_cycles * 65535u;
+                if(profile.passed_cycles > 1) winkelold -= profile.passed_cycles * 65535u;
                 for (k = 0; k < profile.No_Pulses; k++){
                     npulse = Math.Abs((int)profile.Pulses[k].q) * 4;
 
@@ -377,7 +379,8 @@ namespace Teddy
                     // Slot 0 accumulates gap lengths only when at least one cycle was skipped.
                     // Slots 1..7 form a histogram of the pulse count per cycle.
                     if (last_total_pulse_time + 1 < i64) te_muster.ImpPeri[Segm_index, 0] += i64 - last_total_pulse_time;
-                    if (zt == 1) te_muster.ImpPeri[Segm_index, 1]++;
+                    if (zt == 0) { } // a cycle without charged pulses is not part of the histogram
+                    else if (zt == 1) te_muster.ImpPeri[Segm_index, 1]++;
                     else if (zt < 4) te_muster.ImpPeri[Segm_index, 2]++;
                     else if (zt < 8) te_muster.ImpPeri[Segm_index, 3]++;
                     else if (zt < 12) te_muster.ImpPeri[Segm_index, 4]++;

@@ -454,7 +454,7 @@ namespace Teddy
             ITransformer trainedModel = handler.LoadModel(ml_path, out modelSchema);
 
 
-            var predEngine = mlContext.Model.CreatePredictionEngine<InputModel_Voltage, OutputModel_Voltage>(trainedModel);
+            using var predEngine = mlContext.Model.CreatePredictionEngine<InputModel_Voltage, OutputModel_Voltage>(trainedModel);
 
 
             InputModel_Voltage feature = new InputModel_Voltage();

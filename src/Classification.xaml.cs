@@ -21,6 +21,7 @@ namespace Teddy
         double y_width = 0;
         private int NextTrainingClass = 0;
         int Modus = 0;
+        private bool Training_gestartet = false;
 
         private PD_Data Data;
         const int anz = 6;
@@ -42,14 +43,18 @@ namespace Teddy
         }
 
         /// <summary>
-        /// Runs on every resize, so the chosen mode is carried out again each time the window size
-        /// changes. Training runs through Task.Run to keep the UI thread responsive, and the
-        /// progress bar is hidden only after the await returns.
+        /// Runs on every resize, so the classification is carried out again each time the window
+        /// size changes; a training mode starts once, on the first size change. Training runs
+        /// through Task.Run to keep the UI thread responsive, and the progress bar is hidden only
+        /// after the await returns.
         /// </summary>
         private async void Window_SizeChanged(object sender, SizeChangedEventArgs e)
         {
             x_width = myCanvas.ActualWidth;
             y_width = myCanvas.ActualHeight;
+            if (Modus != 1 && Training_gestartet) return;
+            Training_gestartet = true;
+            Trainnext.IsEnabled = false;
 
             switch (Modus)
             {
@@ -72,6 +77,7 @@ namespace Teddy
                     break;
             }
             LoadingProgressBar.Visibility = Visibility.Hidden;
+            Trainnext.IsEnabled = true;
         }
 
         // ########################################################################################################
@@ -102,7 +108,7 @@ namespace Teddy
             ModelHandler model_Handler = new ModelHandler();
 
             var trainedModel = model_Handler.LoadModel(modelPath, out var modelInputSchema); // loade model
-            var predictionEngine = mlContext.Model.CreatePredictionEngine<InputModel, ResultModel>(trainedModel); // PreditionEngine
+            using var predictionEngine = mlContext.Model.CreatePredictionEngine<InputModel, ResultModel>(trainedModel); // PreditionEngine
 
             // Liste woher ich die Labelname habe
             List<string> labelNames = new List<string>();

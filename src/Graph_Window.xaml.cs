@@ -60,9 +60,9 @@ namespace Teddy
                     if(temp_Voltage [i] < min_Voltage)
                         min_Voltage = temp_Voltage[i];
                 }
-                // Keeps the unrounded peak voltage so the padding below repeats the last real
-                // value rather than the rounded axis limit.
-                double VoltageUp=max_Voltage;
+                // Keeps the final voltage, which calculate_Graph puts in the last slot, so the
+                // padding below repeats the last real value.
+                double VoltageUp=temp_Voltage[999];
                 maxCharge = Suport.round_up(maxCharge);
                 max_Voltage = Suport.round_up(max_Voltage);
                 // Each cycle counts as 0.02 s, so 500 cycles give 10 s before rounding.
@@ -76,7 +76,10 @@ namespace Teddy
                         if (QU == true)
                             temp_Voltage[i] = VoltageUp;
                         else
+                        {
                             temp_Time[i] = 0.02 * Data.Data.Count;
+                            temp_Voltage[i] = VoltageUp;
+                        }
                     }
 
 

@@ -73,7 +73,7 @@ namespace Teddy
 
         /// <summary>
         /// The file is read on a worker thread so the progress bar can show; the bar is hidden
-        /// again once the read finishes.
+        /// again once the read finishes or fails.
         /// </summary>
         private async void MenueItemOpen_Click(object sender, RoutedEventArgs e)
 
@@ -90,7 +90,11 @@ namespace Teddy
                 LoadingProgressBar.Visibility = Visibility.Visible; // Show the progress bar
 
                 // Asynchronously read the list of lists from the file
-                await Task.Run(() => ReadListOfListsFromFileAsync(Data, ofd.FileName));
+                try
+                {
+                    await Task.Run(() => ReadListOfListsFromFileAsync(Data, ofd.FileName));
+                }
+                catch (Exception ex) { MessageBox.Show(ex.Message); }
 
                 LoadingProgressBar.Visibility = Visibility.Hidden; // Hide the progress bar
             }
@@ -120,7 +124,11 @@ namespace Teddy
                     LoadingProgressBar.Visibility = Visibility.Visible; // Show the progress bar
 
                     // Write the list of lists to the file
-                    WriteListOfListsToFileAsync(Data, sfd.FileName);
+                    try
+                    {
+                        WriteListOfListsToFileAsync(Data, sfd.FileName);
+                    }
+                    catch (Exception ex) { MessageBox.Show(ex.Message); }
 
                     LoadingProgressBar.Visibility = Visibility.Hidden; // Hide the progress bar
                 }
@@ -352,10 +360,10 @@ namespace Teddy
             Data.Max_Voltage = max_val;
             Data.Min_Voltage = min_val;
             // The onset and extinction values are filled in only when no onset of at least 1 is
-            // set yet and the spread is under 20 %. Example: calibrated voltages 10 and 11 give
-            // (11-10)/10 = 0.1, so both become 10. Voltages 10 and 15 give 0.5 and leave them
-            // unchanged.
-            if (Data.TE_Einsatz < 1 && (max_val - min_val) / min_val < 0.2)
+            // set yet, a minimum was found and the spread is under 20 %. Example: calibrated
+            // voltages 10 and 11 give (11-10)/10 = 0.1, so both become 10. Voltages 10 and 15
+            // give 0.5 and leave them unchanged.
+            if (Data.TE_Einsatz < 1 && min_val <= max_val && (max_val - min_val) / min_val < 0.2)
             { Data.TE_Einsatz = min_val; Data.TE_Aussatz = min_val; }
 
             // schreiben
@@ -406,7 +414,7 @@ namespace Teddy
                         }
                     }
 
-                    fs.FlushAsync(); // Flush buffered data to the file
+                    fs.Flush(); // Flush buffered data to the file
                 }
             }
         }

@@ -96,9 +96,10 @@ namespace Teddy {
             // outside it are ignored.
             if (mousePosition.X > myCanvas.ActualWidth * .1 && mousePosition.Y > myCanvas.ActualHeight * .1 && mousePosition.X < myCanvas.ActualWidth * .85 && mousePosition.Y < myCanvas.ActualHeight * .9) {
                 UInt64 xPos = 0;
-                // Maps the click x within the 75 % plot span to a cycle index. Example: 1000
-                // cycles, a click at 50 % of the span gives 500.
-                UInt64 xTarget = (UInt64)(DData.Data.Count * (mousePosition.X - x_width * .1) / (x_width * .75));
+                // Maps the click x to a cycle index with the cycles per pixel column of DrawPRPT,
+                // kept between 1 and 1000. Example: 1000 cycles on a 500 px span, a click at 50 %
+                // of the span gives 500.
+                UInt64 xTarget = (UInt64)(Math.Clamp(DData.Data.Count / (x_width * .75), 1.0, 1000.0) * (mousePosition.X - x_width * .1));
                 double DataVoltage = 0.0;
                 foreach (PD_Cycle e1 in DData.Data) {
                     xPos++;
@@ -161,8 +162,11 @@ namespace Teddy {
                 mousePosition.Y < myCanvas.ActualHeight * 0.1 ||
                 mousePosition.X > myCanvas.ActualWidth * 0.85 ||
                 mousePosition.Y > myCanvas.ActualHeight * 0.9) {
-                // Hide the image control
+                // Hide the image control and its border
                 myImageControl.Visibility = Visibility.Hidden;
+                if (border != null) {
+                    border.Visibility = Visibility.Hidden;
+                }
                 return;
             }
             double size = 200;
@@ -629,7 +633,9 @@ namespace Teddy {
                 }
 
                 for (int i = 0; i < 11; i++) {
-                    double num = i * rate / 10.0f;
+                    // The colours follow the amplitude, which spans four decades of charge as in
+                    // the Q(t) diagram, so the top of the legend is 10000 times the calibration.
+                    double num = Data.Calibration_factor_Charge * Math.Pow(10, 4.0 * i / 10.0);
                     string str = num.ToString("N2");
                     DrawLabel(x_width * 0.93, y_width * (0.8 - (i + 0.3) / 10.0 * 0.6), str, 12, myCanvas);
                 }
@@ -676,8 +682,9 @@ namespace Teddy {
             }
             // Maßangaben x-Achse
             for (int i = 0; i < 11; i++) {
-                // Time labels assume 20 ms per cycle: 1000 cycles give 20 s at the right end.
-                double num = (i / 10.0) * Data.Data.Count * 0.02;
+                // Time labels assume 20 ms per cycle and Zeitintervall cycles per pixel column:
+                // 1000 cycles per 750 px give 20 s at the right end.
+                double num = (i / 10.0) * width * Zeitintervall * 0.02;
                 string str = num.ToString("N1");
                 DrawLabel(x_width * (0.096 + i / 10.0 * 0.75), y_width * (0.91), str, 12, myCanvas);
             }

@@ -29,8 +29,8 @@ namespace Teddy
 
             try
             {
-                var fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read);
-                var br = new BinaryReader(fileStream);
+                using var fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read);
+                using var br = new BinaryReader(fileStream);
 
                 //********************************************************************************************************************
 
@@ -71,11 +71,11 @@ namespace Teddy
 
                 // An unknown tag leaves version 0. Neither header block is then skipped, so pulses
                 // are read from offset 10 with the one-byte cycle counter and the signed charge of
-                // case 0.
+                // case 0. The key is awaited only where a console can give one.
                 if (structur_version == 0)
                 {
                     Console.WriteLine(" Problem: Filetype not recognised!!!!!!!!!!!!!!!!!!!!");
-                    Console.ReadKey();
+                    if (!Console.IsInputRedirected) Console.ReadKey();
                 }
 
                 //*************************************************************************
@@ -183,9 +183,9 @@ namespace Teddy
                 var no_e = 0;
                 ushort max_Q = 0;
 
-                // Stops 8 bytes short of the end so that a trailing block shorter than a cycle
-                // header is not read as a cycle.
-                while (fileStream.Position < (fileStream.Length - 8) && (no_e == 0))
+                // Stops where less than a cycle header (7 bytes, 24 from format 3 on) is left, so
+                // that a trailing block shorter than a cycle header is not read as a cycle.
+                while (fileStream.Position <= (fileStream.Length - (structur_version < 3 ? 7 : 24)) && (no_e == 0))
                 {
                     ushort cycles_counter = 0;
                     // Formats 1 and 0 store the cycle counter in one byte, and the newer formats
@@ -213,7 +213,8 @@ namespace Teddy
 
                     //*************************************************************************
                     //*************************************************************************
-                    if (fileStream.Position < (fileStream.Length - no_of_pulses_per_cycle * 4))
+                    // A pulse takes 3 bytes in formats 0 to 2 and 4 bytes from format 3 on.
+                    if (fileStream.Position <= (fileStream.Length - no_of_pulses_per_cycle * (structur_version < 3 ? 3 : 4)))
                     {
                         test_file_actual_pulse += cycles_counter;//passed_cycles;
                         counter_test++;
@@ -310,6 +311,8 @@ namespace Teddy
                 br.Dispose();
                 fileStream.Dispose();
                 Data.Name = fileName;
+                // With 100 cycles or fewer no average counted, so there is no minimum either.
+                if (counter_test <= 100) Data.Min_Voltage = 0;
                 // The extremes are stored in raw units until here. The scaling is done once, after
                 // all cycles are read.
                 Data.Max_Voltage *= Data.Calibration_factor_Voltage;
@@ -319,7 +322,7 @@ namespace Teddy
                 // For files with a .kon extension, the inception and extinction voltages come from
                 // the measured voltage, not from the header. If the voltage spread is more than 10
                 // %, the minimum is set to 90 % of the maximum.
-                if ((fileName.IndexOf(".kon", StringComparison.OrdinalIgnoreCase)) > 0)
+                if (string.Equals(Path.GetExtension(fileName), ".kon", StringComparison.OrdinalIgnoreCase))
                 {
                     if (((Data.Max_Voltage - Data.Min_Voltage) / Data.Max_Voltage) > .1) //wennn es keine geschalteten Daten gibt
                         Data.Min_Voltage = Data.Max_Voltage * 0.9;
@@ -332,9 +335,9 @@ namespace Teddy
             }
             catch (Exception except)
             {
-                // End of stream is expected on a truncated last cycle. The data read so far is
-                // then kept and the version is returned. The stream is not closed on this path.
-                if (except.Message != "Unable to read beyond the end of the stream.")
+                // End of stream is expected on a truncated file. The data read so far is then kept
+                // and the version is returned.
+                if (except is not EndOfStreamException)
                 {
                     MessageBox.Show(except.Message);
                     return -1;
