@@ -69,17 +69,13 @@ namespace Teddy
                 var MaxTime = Suport.round_up(0.02 * Data.Data.Count);
 
                 // With fewer than 1000 cycles the tail slots are padded so the line stays at the
-                // final voltage or time instead of falling back to zero.
+                // final voltage, and in Q(t) at the final time, instead of falling back to zero.
                 if (Data.Data.Count < 1000)
                     for (int i = Data.Data.Count; i < 1000; i++)
                     {
-                        if (QU == true)
-                            temp_Voltage[i] = VoltageUp;
-                        else
-                        {
+                        temp_Voltage[i] = VoltageUp;
+                        if (QU == false)
                             temp_Time[i] = 0.02 * Data.Data.Count;
-                            temp_Voltage[i] = VoltageUp;
-                        }
                     }
 
 
