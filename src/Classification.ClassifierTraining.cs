@@ -4,10 +4,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Media;
 using Microsoft.ML;
-using Microsoft.ML.Trainers;
 
 using Microsoft.Data.Analysis;
-using Microsoft.ML.Data;
 using Microsoft.ML.Trainers.LightGbm;
 
 

@@ -4,15 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Shapes;
-using System.Diagnostics.Eventing.Reader;
-using System.Windows.Ink;
-using Microsoft.Data.Analysis;
-using Microsoft.ML;
-using System.IO.Ports;
-using System.Management;
-using ScottPlot;
-using Line = System.Windows.Shapes.Line;
-using System.Net.Http.Headers;
 
 
 

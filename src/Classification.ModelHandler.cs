@@ -1,9 +1,7 @@
 using Microsoft.ML;
-using Microsoft.ML.Transforms;
 using System;
 using System.Linq;
 using System.Windows;
-using System.Windows.Controls;
 
 
 namespace Teddy

@@ -1,26 +1,11 @@
 using System;
-using System.IO.Ports;
 using System.Linq;
 using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Shapes;
-using System.Windows.Media;
-using ScottPlot.Plottables;
-using ScottPlot;
 using Microsoft.Data.Analysis;
-using Microsoft.ML.Data;
-using static Microsoft.ML.DataOperationsCatalog;
 using Microsoft.ML;
-using System.Security.Cryptography;
-using Microsoft.ML.Transforms;
-using Microsoft.ML.Trainers;
-using static Teddy.Classification;
 using Microsoft.ML.Trainers.LightGbm;
-using static Microsoft.ML.Trainers.LightGbm.GradientBooster; 
 using System.IO;
-using System.Windows.Ink;
 using Microsoft.ML.Trainers.FastTree;
-using Microsoft.ML.Data.IO;
 
 namespace Teddy
 {

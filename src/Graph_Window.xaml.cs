@@ -2,9 +2,6 @@ using ScottPlot;
 using System;
 using System.Linq;
 using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Media;
-using System.Windows.Threading;
 
 namespace Teddy
 {

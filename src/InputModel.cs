@@ -1,9 +1,4 @@
-using Microsoft.ML;
 using Microsoft.ML.Data;
-using Microsoft.ML.Transforms;
-using Microsoft.ML.Trainers;
-using Microsoft.ML.Calibrators;
-using Teddy;
 
 namespace Teddy;
 

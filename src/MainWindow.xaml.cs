@@ -1,8 +1,6 @@
 using System.Diagnostics;
 using System.IO;
-using System.Reflection.PortableExecutable;
 using System.Windows;
-using System.Windows.Controls;
 
 namespace Teddy
 {

@@ -1,8 +1,4 @@
-using System.IO.Ports;
-using System.Management;
 using System.Windows;
-using System.Windows.Controls;
-using ScottPlot;
 
 namespace Teddy
 {

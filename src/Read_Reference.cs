@@ -1,6 +1,4 @@
 using System.IO;
-using System.Windows;
-using static Teddy.Suport;
 
 namespace Teddy
 {

@@ -1,7 +1,4 @@
-using Microsoft.Win32;
 using System;
-using System.Windows;
-using static Teddy.Read_old_PD_data;
 
 public struct Class_Result
 {
