@@ -368,7 +368,7 @@ namespace Teddy
                     // the top, and the bar fills half of that row. With 4 classes the rows are 0.2
                     // high, and bar k spans from 0.1 + 0.2k to 0.2 + 0.2k of h. An empty list
                     // draws no rows, so the division is never reached.
-                    double y1 = h * (0.1 + 0 + k * (0.8 / result.Count)), y2 = h * (0.1 + k * (0.8 / result.Count) + 0.4 / result.Count);
+                    double y1 = h * (0.1 + k * (0.8 / result.Count)), y2 = h * (0.1 + k * (0.8 / result.Count) + 0.4 / result.Count);
 
                 // Values above 0.9 are shown in green and all others in blue. This is purely a
                 // visual threshold.

@@ -217,7 +217,7 @@ namespace Teddy
                 // dphi stays positive across cycle gaps instead of going negative.
                 if(profile.passed_cycles > 1) winkelold -= profile.passed_cycles * 65535u;
                 for (k = 0; k < profile.No_Pulses; k++){
-                    npulse = Math.Abs((int)profile.Pulses[k].q) * 4;
+                    npulse = Math.Abs(profile.Pulses[k].q) * 4;
 
                     winkel = profile.Pulses[k].phi;
                     if (Voltage > 1.0) voltage = Voltage * Math.Sin(winkel * Am);
@@ -342,7 +342,7 @@ namespace Teddy
                         lastvalue = -200; pulse_time_div_alt = 0; cutoff = 0; mittelwertsumme = 0;
                         for (k = 0; k < profile.No_Pulses; k++)
                         {
-                            npulse = Math.Abs((int)profile.Pulses[k].q) * 4;
+                            npulse = Math.Abs(profile.Pulses[k].q) * 4;
                             if (npulse > mittelwertsumme) mittelwertsumme = npulse;
                             if (npulse != 0)
                             {
@@ -441,7 +441,7 @@ namespace Teddy
                         if ((Data.Calibration_factor_Voltage * profile.Voltage) >= Data.Max_Voltage *0.95)
                         {
                             stufe = 2;// Erreichen von (near) Umax
-                            Segm =  (int)Math.Ceiling((((1.0 * Voltage) / Data.TE_Aussatz) -1.0)/0.3);
+                            Segm =  (int)Math.Ceiling(((Voltage / Data.TE_Aussatz) -1.0)/0.3);
                             if (Segm > 15) Segm = 15;
 
                             Maxvoltage = (0.3 * (Segm - 1) + 1.0) * Data.TE_Aussatz;

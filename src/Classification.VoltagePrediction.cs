@@ -33,47 +33,47 @@ namespace Teddy
             float normPulses = te_muster.AnzPuls[stufe];
 
 
-            f.ImpPhase0 = 1* te_muster.ImpPhase[stufe,0] / normPulses;
-            f.ImpPhase1 = 1* te_muster.ImpPhase[stufe, 1] / normPulses;
-            f.ImpPhase2 = 1* te_muster.ImpPhase[stufe, 2] / normPulses;
-            f.ImpPhase3 = 1* te_muster.ImpPhase[stufe, 3] / normPulses;
-            f.ImpPhase4 = 1* te_muster.ImpPhase[stufe, 4] / normPulses;
-            f.ImpPhase5 = 1* te_muster.ImpPhase[stufe, 5] / normPulses;
-            f.ImpPhase6 = 1* te_muster.ImpPhase[stufe, 6] / normPulses;
-            f.ImpPhase7 = 1* te_muster.ImpPhase[stufe, 7] / normPulses;
+            f.ImpPhase0 = te_muster.ImpPhase[stufe,0] / normPulses;
+            f.ImpPhase1 = te_muster.ImpPhase[stufe, 1] / normPulses;
+            f.ImpPhase2 = te_muster.ImpPhase[stufe, 2] / normPulses;
+            f.ImpPhase3 = te_muster.ImpPhase[stufe, 3] / normPulses;
+            f.ImpPhase4 = te_muster.ImpPhase[stufe, 4] / normPulses;
+            f.ImpPhase5 = te_muster.ImpPhase[stufe, 5] / normPulses;
+            f.ImpPhase6 = te_muster.ImpPhase[stufe, 6] / normPulses;
+            f.ImpPhase7 = te_muster.ImpPhase[stufe, 7] / normPulses;
 
 
-            f.DeltaT0 = 1* te_muster.deltaT[stufe, 0] / normPulses;
-            f.DeltaT1 = 1* te_muster.deltaT[stufe, 1] / normPulses;
-            f.DeltaT2 = 1* te_muster.deltaT[stufe, 2] / normPulses;
-            f.DeltaT3 = 1* te_muster.deltaT[stufe, 3] / normPulses;
-            f.DeltaT4 = 1* te_muster.deltaT[stufe, 4] / normPulses;
-            f.DeltaT5 = 1* te_muster.deltaT[stufe, 5] / normPulses;
-            f.DeltaT6 = 1* te_muster.deltaT[stufe, 6] / normPulses;
-            f.DeltaT7 = 1* te_muster.deltaT[stufe, 7] / normPulses;
+            f.DeltaT0 = te_muster.deltaT[stufe, 0] / normPulses;
+            f.DeltaT1 = te_muster.deltaT[stufe, 1] / normPulses;
+            f.DeltaT2 = te_muster.deltaT[stufe, 2] / normPulses;
+            f.DeltaT3 = te_muster.deltaT[stufe, 3] / normPulses;
+            f.DeltaT4 = te_muster.deltaT[stufe, 4] / normPulses;
+            f.DeltaT5 = te_muster.deltaT[stufe, 5] / normPulses;
+            f.DeltaT6 = te_muster.deltaT[stufe, 6] / normPulses;
+            f.DeltaT7 = te_muster.deltaT[stufe, 7] / normPulses;
 
 
-            f.ImpPeri0 = 1* te_muster.ImpPeri[stufe, 0] / normPulses;
-            f.ImpPeri1 = 1* te_muster.ImpPeri[stufe, 1] / normPulses;
-            f.ImpPeri2 = 1* te_muster.ImpPeri[stufe, 2] / normPulses;
-            f.ImpPeri3 = 1* te_muster.ImpPeri[stufe, 3] / normPulses;
-            f.ImpPeri4 = 1* te_muster.ImpPeri[stufe, 4] / normPulses;
-            f.ImpPeri5 = 1* te_muster.ImpPeri[stufe, 5] / normPulses;
-            f.ImpPeri6 = 1* te_muster.ImpPeri[stufe, 6] / normPulses;
-            f.ImpPeri7 = 1* te_muster.ImpPeri[stufe, 7] / normPulses;
+            f.ImpPeri0 = te_muster.ImpPeri[stufe, 0] / normPulses;
+            f.ImpPeri1 = te_muster.ImpPeri[stufe, 1] / normPulses;
+            f.ImpPeri2 = te_muster.ImpPeri[stufe, 2] / normPulses;
+            f.ImpPeri3 = te_muster.ImpPeri[stufe, 3] / normPulses;
+            f.ImpPeri4 = te_muster.ImpPeri[stufe, 4] / normPulses;
+            f.ImpPeri5 = te_muster.ImpPeri[stufe, 5] / normPulses;
+            f.ImpPeri6 = te_muster.ImpPeri[stufe, 6] / normPulses;
+            f.ImpPeri7 = te_muster.ImpPeri[stufe, 7] / normPulses;
 
 
             // Mittelwert is fixed at 1 because Streuung below is expressed relative to it. For
             // example, Streuung 2 with Mittelwert 8 gives 0.25.
             f.Mittelwert = 1;
             // If Mittelwert[stufe] is 0, this gives NaN or Infinity.
-            f.Streuung = 1f * (float)te_muster.Streuung[stufe] / (float)te_muster.Mittelwert[stufe];
+            f.Streuung = (float)te_muster.Streuung[stufe] / te_muster.Mittelwert[stufe];
 
 
             // The positive and negative half-wave counts use the same pulse-count normalisation.
             // Together they sum to at most 1 when every pulse falls in one half.
-            f.Anz_Pos_Half = 1 * te_muster.PD_pulses_pos_half[stufe] / normPulses;
-            f.Anz_Neg_Half = 1 * te_muster.PD_pulses_neg_half[stufe] / normPulses;
+            f.Anz_Pos_Half = te_muster.PD_pulses_pos_half[stufe] / normPulses;
+            f.Anz_Neg_Half = te_muster.PD_pulses_neg_half[stufe] / normPulses;
 
 
             // The coefficient blocks are copied unscaled, only narrowed to float. Indices 0 to 23
@@ -212,44 +212,44 @@ namespace Teddy
             float normPulses = te_muster.AnzPuls[stufe];
 
 
-            f.ImpPhase0 = 1 * te_muster.ImpPhase[stufe, 0] / normPulses;
-            f.ImpPhase1 = 1 * te_muster.ImpPhase[stufe, 1] / normPulses;
-            f.ImpPhase2 = 1 * te_muster.ImpPhase[stufe, 2] / normPulses;
-            f.ImpPhase3 = 1 * te_muster.ImpPhase[stufe, 3] / normPulses;
-            f.ImpPhase4 = 1 * te_muster.ImpPhase[stufe, 4] / normPulses;
-            f.ImpPhase5 = 1 * te_muster.ImpPhase[stufe, 5] / normPulses;
-            f.ImpPhase6 = 1 * te_muster.ImpPhase[stufe, 6] / normPulses;
-            f.ImpPhase7 = 1 * te_muster.ImpPhase[stufe, 7] / normPulses;
+            f.ImpPhase0 = te_muster.ImpPhase[stufe, 0] / normPulses;
+            f.ImpPhase1 = te_muster.ImpPhase[stufe, 1] / normPulses;
+            f.ImpPhase2 = te_muster.ImpPhase[stufe, 2] / normPulses;
+            f.ImpPhase3 = te_muster.ImpPhase[stufe, 3] / normPulses;
+            f.ImpPhase4 = te_muster.ImpPhase[stufe, 4] / normPulses;
+            f.ImpPhase5 = te_muster.ImpPhase[stufe, 5] / normPulses;
+            f.ImpPhase6 = te_muster.ImpPhase[stufe, 6] / normPulses;
+            f.ImpPhase7 = te_muster.ImpPhase[stufe, 7] / normPulses;
 
 
-            f.DeltaT0 = 1 * te_muster.deltaT[stufe, 0] / normPulses;
-            f.DeltaT1 = 1 * te_muster.deltaT[stufe, 1] / normPulses;
-            f.DeltaT2 = 1 * te_muster.deltaT[stufe, 2] / normPulses;
-            f.DeltaT3 = 1 * te_muster.deltaT[stufe, 3] / normPulses;
-            f.DeltaT4 = 1 * te_muster.deltaT[stufe, 4] / normPulses;
-            f.DeltaT5 = 1 * te_muster.deltaT[stufe, 5] / normPulses;
-            f.DeltaT6 = 1 * te_muster.deltaT[stufe, 6] / normPulses;
-            f.DeltaT7 = 1 * te_muster.deltaT[stufe, 7] / normPulses;
+            f.DeltaT0 = te_muster.deltaT[stufe, 0] / normPulses;
+            f.DeltaT1 = te_muster.deltaT[stufe, 1] / normPulses;
+            f.DeltaT2 = te_muster.deltaT[stufe, 2] / normPulses;
+            f.DeltaT3 = te_muster.deltaT[stufe, 3] / normPulses;
+            f.DeltaT4 = te_muster.deltaT[stufe, 4] / normPulses;
+            f.DeltaT5 = te_muster.deltaT[stufe, 5] / normPulses;
+            f.DeltaT6 = te_muster.deltaT[stufe, 6] / normPulses;
+            f.DeltaT7 = te_muster.deltaT[stufe, 7] / normPulses;
 
 
-            f.ImpPeri0 = 1 * te_muster.ImpPeri[stufe, 0] / normPulses;
-            f.ImpPeri1 = 1 * te_muster.ImpPeri[stufe, 1] / normPulses;
-            f.ImpPeri2 = 1 * te_muster.ImpPeri[stufe, 2] / normPulses;
-            f.ImpPeri3 = 1 * te_muster.ImpPeri[stufe, 3] / normPulses;
-            f.ImpPeri4 = 1 * te_muster.ImpPeri[stufe, 4] / normPulses;
-            f.ImpPeri5 = 1 * te_muster.ImpPeri[stufe, 5] / normPulses;
-            f.ImpPeri6 = 1 * te_muster.ImpPeri[stufe, 6] / normPulses;
-            f.ImpPeri7 = 1 * te_muster.ImpPeri[stufe, 7] / normPulses;
+            f.ImpPeri0 = te_muster.ImpPeri[stufe, 0] / normPulses;
+            f.ImpPeri1 = te_muster.ImpPeri[stufe, 1] / normPulses;
+            f.ImpPeri2 = te_muster.ImpPeri[stufe, 2] / normPulses;
+            f.ImpPeri3 = te_muster.ImpPeri[stufe, 3] / normPulses;
+            f.ImpPeri4 = te_muster.ImpPeri[stufe, 4] / normPulses;
+            f.ImpPeri5 = te_muster.ImpPeri[stufe, 5] / normPulses;
+            f.ImpPeri6 = te_muster.ImpPeri[stufe, 6] / normPulses;
+            f.ImpPeri7 = te_muster.ImpPeri[stufe, 7] / normPulses;
 
 
             // As in copyFeatures, Mittelwert is 1 and Streuung is taken relative to the stage
             // mean.
             f.Mittelwert = 1;
-            f.Streuung = 1f * (float)te_muster.Streuung[stufe] / (float)te_muster.Mittelwert[stufe];
+            f.Streuung = (float)te_muster.Streuung[stufe] / te_muster.Mittelwert[stufe];
 
 
-            f.Anz_Pos_Half = 1 * te_muster.PD_pulses_pos_half[stufe] / normPulses;
-            f.Anz_Neg_Half = 1 * te_muster.PD_pulses_neg_half[stufe] / normPulses;
+            f.Anz_Pos_Half = te_muster.PD_pulses_pos_half[stufe] / normPulses;
+            f.Anz_Neg_Half = te_muster.PD_pulses_neg_half[stufe] / normPulses;
 
 
             f.Furier0 = (float)te_muster.koeff_fur[stufe, 0];
@@ -333,40 +333,40 @@ namespace Teddy
 
 
             // HT and WHT are zeroed, so these coefficients do not affect the voltage prediction.
-            f.HT0 = (float)0;
-            f.HT1 = (float)0;
-            f.HT2 = (float)0;
-            f.HT3 = (float)0;
-            f.HT4 = (float)0;
-            f.HT5 = (float)0;
-            f.HT6 = (float)0;
-            f.HT7 = (float)0;
-            f.HT8 = (float)0;
-            f.HT9 = (float)0;
-            f.HT10 = (float)0;
-            f.HT11 = (float)0;
-            f.HT12 = (float)0;
-            f.HT13 = (float)0;
-            f.HT14 = (float)0;
-            f.HT15 = (float)0;
+            f.HT0 = 0;
+            f.HT1 = 0;
+            f.HT2 = 0;
+            f.HT3 = 0;
+            f.HT4 = 0;
+            f.HT5 = 0;
+            f.HT6 = 0;
+            f.HT7 = 0;
+            f.HT8 = 0;
+            f.HT9 = 0;
+            f.HT10 = 0;
+            f.HT11 = 0;
+            f.HT12 = 0;
+            f.HT13 = 0;
+            f.HT14 = 0;
+            f.HT15 = 0;
 
 
-            f.WHT0 = (float)0;
-            f.WHT1 = (float)0;
-            f.WHT2 = (float)0;
-            f.WHT3 = (float)0;
-            f.WHT4 = (float)0;
-            f.WHT5 = (float)0;
-            f.WHT6 = (float)0;
-            f.WHT7 = (float)0;
-            f.WHT8 = (float)0;
-            f.WHT9 = (float)0;
-            f.WHT10 = (float)0;
-            f.WHT11 = (float)0;
-            f.WHT12 = (float)0;
-            f.WHT13 = (float)0;
-            f.WHT14 = (float)0;
-            f.WHT15 = (float)0;
+            f.WHT0 = 0;
+            f.WHT1 = 0;
+            f.WHT2 = 0;
+            f.WHT3 = 0;
+            f.WHT4 = 0;
+            f.WHT5 = 0;
+            f.WHT6 = 0;
+            f.WHT7 = 0;
+            f.WHT8 = 0;
+            f.WHT9 = 0;
+            f.WHT10 = 0;
+            f.WHT11 = 0;
+            f.WHT12 = 0;
+            f.WHT13 = 0;
+            f.WHT14 = 0;
+            f.WHT15 = 0;
         }
 
         /// <summary>
@@ -374,40 +374,40 @@ namespace Teddy
         /// </summary>
         private void Set_HT_WHT_null(InputModel f)
         {
-            f.HT0 = (float) 0;
-            f.HT1 = (float)0;
-            f.HT2 = (float)0;
-            f.HT3 = (float)0;
-            f.HT4 = (float)0;
-            f.HT5 = (float)0;
-            f.HT6 = (float)0;
-            f.HT7 = (float)0;
-            f.HT8 = (float)0;
-            f.HT9 = (float)0;
-            f.HT10 = (float)0;
-            f.HT11 = (float)0;
-            f.HT12 = (float)0;
-            f.HT13 = (float)0;
-            f.HT14 = (float)0;
-            f.HT15 = (float)0;
+            f.HT0 = 0;
+            f.HT1 = 0;
+            f.HT2 = 0;
+            f.HT3 = 0;
+            f.HT4 = 0;
+            f.HT5 = 0;
+            f.HT6 = 0;
+            f.HT7 = 0;
+            f.HT8 = 0;
+            f.HT9 = 0;
+            f.HT10 = 0;
+            f.HT11 = 0;
+            f.HT12 = 0;
+            f.HT13 = 0;
+            f.HT14 = 0;
+            f.HT15 = 0;
 
 
-            f.WHT0 = (float)0;
-            f.WHT1 = (float)0;
-            f.WHT2 = (float)0;
-            f.WHT3 = (float)0;
-            f.WHT4 = (float)0;
-            f.WHT5 = (float)0;
-            f.WHT6 = (float)0;
-            f.WHT7 = (float)0;
-            f.WHT8 = (float)0;
-            f.WHT9 = (float)0;
-            f.WHT10 = (float)0;
-            f.WHT11 = (float)0;
-            f.WHT12 = (float)0;
-            f.WHT13 = (float)0;
-            f.WHT14 = (float)0;
-            f.WHT15 = (float)0;
+            f.WHT0 = 0;
+            f.WHT1 = 0;
+            f.WHT2 = 0;
+            f.WHT3 = 0;
+            f.WHT4 = 0;
+            f.WHT5 = 0;
+            f.WHT6 = 0;
+            f.WHT7 = 0;
+            f.WHT8 = 0;
+            f.WHT9 = 0;
+            f.WHT10 = 0;
+            f.WHT11 = 0;
+            f.WHT12 = 0;
+            f.WHT13 = 0;
+            f.WHT14 = 0;
+            f.WHT15 = 0;
         }
 
 

@@ -272,9 +272,9 @@ namespace Teddy {
             for (int y = 0; y < 256; y++) {
                 // Row y spans from the 10 % bottom margin upward over 80 % of the height; row 0 is
                 // drawn at the bottom.
-                resy = (y_width - (y_width * ((0.1) + ((float)(y + 1) / (float)256) * 0.8)));
+                resy = (y_width - (y_width * ((0.1) + ((y + 1) / 256.0f) * 0.8)));
                 for (int x = 0; x < 256; x++) {
-                    resx = x_width / 10.0f + x_width * ((x + 1) / (float)256 * 0.75f);
+                    resx = x_width / 10.0f + x_width * ((x + 1) / 256.0f * 0.75f);
                     if (PRPD_data[y, x] > 0) {
                         // Bin counts map to 0..255 through stauchung / Max_N. The colour index is
                         // then inverted, so the fullest bin gets magma[255 - 255 * stauchung].
@@ -285,7 +285,7 @@ namespace Teddy {
                     // neighbouring rectangles overlap and leave no gaps.
                     xPos = resx * (1 - 0.003f);
                 }
-                yPos = resy * (1 + 0);
+                yPos = resy;
                 xPos = x_width / 10.0f;
             }
 
@@ -319,7 +319,7 @@ namespace Teddy {
             for (int i = 0; i < 256; i++) {
                 // Colour legend: 256 bands across 60 % of the height, from y 20 % to 80 %, with
                 // index 0 at the bottom.
-                resy = y_width * 0.8 - y_width * (i + 1) / (float)256 * 0.6;
+                resy = y_width * 0.8 - y_width * (i + 1) / 256.0 * 0.6;
                 Rectangle(xPos, resy, resx, yPos, i, myCanvas);
                 yPos = resy * (1 + 0.003);
             }
@@ -344,8 +344,8 @@ namespace Teddy {
             DrawLabel(x_width * 0.88, y_width * 0.16, "Pulses/s", 16, myCanvas);
 
             // Coordinate system
-            DrawLine(x_width / 10.0f, (y_width / (float)10.0f), x_width / (float)10.0, y_width * 18.0f / 20.0f, 1, myCanvas);
-            DrawLine(x_width / (float)11.0, y_width * 18.0f / 20.0f, x_width * 0.85, y_width * 18.0f / 20.0f, 1, myCanvas);
+            DrawLine(x_width / 10.0f, (y_width / 10.0f), x_width / 10.0, y_width * 18.0f / 20.0f, 1, myCanvas);
+            DrawLine(x_width / 11.0, y_width * 18.0f / 20.0f, x_width * 0.85, y_width * 18.0f / 20.0f, 1, myCanvas);
 
             int Mess_LogTyp = 1;
 
@@ -353,7 +353,7 @@ namespace Teddy {
                 // X-axis labeling
                 x_MAXf = 360;
                 for (int i = 0; i < 9; i++) {
-                    DrawLine(x_width / (float)10.0 + x_width * 0.75f * (i / 8.0f), (y_width / 10.0f), x_width / 10.0f + x_width * 0.75f * (i / 8.0f), (y_width * 18.2 / 20.0f), 1, myCanvas);
+                    DrawLine(x_width / 10.0 + x_width * 0.75f * (i / 8.0f), (y_width / 10.0f), x_width / 10.0f + x_width * 0.75f * (i / 8.0f), (y_width * 18.2 / 20.0f), 1, myCanvas);
                 }
 
                 for (int i = 0; i < 9; i++) {
@@ -369,11 +369,11 @@ namespace Teddy {
                         // Log time axis over six decades across the 75 % width, matching the
                         // binning in APH_Charge.
                         num = Math.Log10(j * Math.Pow(10, (i)));
-                        DrawLine(x_width / (float)10.0 + x_width * num / 6.0f * 0.75f, y_width * (0.1), x_width / (float)10.0 + x_width * num / 6.0f * 0.75f, (y_width * 18.0f / 20.0f), 1, myCanvas);
+                        DrawLine(x_width / 10.0 + x_width * num / 6.0f * 0.75f, y_width * (0.1), x_width / 10.0 + x_width * num / 6.0f * 0.75f, (y_width * 18.0f / 20.0f), 1, myCanvas);
                     }
                 }
                 for (int i = 1; i < 7; i++) {
-                    DrawLine(x_width / (float)10.0 + 1 + x_width * i / 6.0f * 0.75f, (y_width * (0.09)), x_width / (float)10.0 + 1 + x_width * i / 6.0f * 0.75f, (y_width * 18.0f / 20.0f), 2, myCanvas);
+                    DrawLine(x_width / 10.0 + 1 + x_width * i / 6.0f * 0.75f, (y_width * (0.09)), x_width / 10.0 + 1 + x_width * i / 6.0f * 0.75f, (y_width * 18.0f / 20.0f), 2, myCanvas);
                 }
                 DrawLabel(x_width * 0.15 + x_width * (1.2 + 0.6 + 0.001) / 6.0f * 0.75f, y_width * 17.9 / 20.0f, "20 ms", 14, myCanvas);
 
@@ -397,7 +397,7 @@ namespace Teddy {
             // Charge axis labeling
             if (dB_Scale == true) {
                 for (int i = 0; i < 8; i++) {
-                    DrawLine(x_width * 1.0f / 11.0f, y_width * (0.1 + (i / (float)8) * 0.8), x_width / 10.0f + x_width * 0.75f, y_width * (0.1 + (i / (float)8) * 0.8), 1, myCanvas);
+                    DrawLine(x_width * 1.0f / 11.0f, y_width * (0.1 + (i / 8.0f) * 0.8), x_width / 10.0f + x_width * 0.75f, y_width * (0.1 + (i / 8.0f) * 0.8), 1, myCanvas);
                 }
                 for (int i = 0; i < 9; i++) {
                     double num = -40 - 5 * i;
@@ -520,7 +520,7 @@ namespace Teddy {
 
             foreach (PD_Cycle data1 in Data.Data) {
                 xpos++;
-                if (((PD_Data)Data).resolution == 8) {
+                if (Data.resolution == 8) {
                     foreach (PD_Puls pulses in data1.Pulses) {
                         if (pulses.q > 0 && pulses.phi > 0) {
                             int amplitude = (Math.Abs(pulses.q));
@@ -546,7 +546,7 @@ namespace Teddy {
                 else {
                     foreach (PD_Puls pulses in data1.Pulses) {
                         if (pulses.q > 0 && pulses.phi > 0) {
-                            int amp = Math.Abs((int)(pulses.q >> 4));
+                            int amp = Math.Abs(pulses.q >> 4);
                             if (amp < 0) {
                                 amp = 0;
                             }
@@ -615,7 +615,7 @@ namespace Teddy {
             double resy = 0;
 
             for (int i = 0; i < 256; i++) {
-                resy = y_width * 0.8 - y_width * (i + 1) / (float)256 * 0.6;
+                resy = y_width * 0.8 - y_width * (i + 1) / 256.0 * 0.6;
                 Rectangle(xPos, resy, resx, yPos, i, myCanvas);
                 yPos = resy * (1 + 0.003);
             }
@@ -663,7 +663,7 @@ namespace Teddy {
             }
 
             // Coordinate
-            DrawLine(x_width / 10.0f, (y_width / (float)10.0), x_width / (float)10.0, y_width * 0.9, 1, myCanvas);
+            DrawLine(x_width / 10.0f, (y_width / 10.0), x_width / 10.0, y_width * 0.9, 1, myCanvas);
             DrawLine(x_width * 0.095, y_width * 0.9, x_width * 0.85, y_width * .9, 1, myCanvas);
 
             //Linien y-achse
@@ -770,7 +770,7 @@ namespace Teddy {
                                     amplitude = 255;
                                 }
 
-                                int indx = (int)(y_width * .8 / (float)65536.0f * pulses.phi);
+                                int indx = (int)(y_width * .8 / 65536.0f * pulses.phi);
 
                                 if (indx > ystart && indx < yend) {
                                     data[n - tstart, indx - ystart] = amplitude;
@@ -790,7 +790,7 @@ namespace Teddy {
                                     amp = 255;
                                 }
 
-                                int indx = (int)(y_width * .8 / (float)65536.0f * pulses.phi);
+                                int indx = (int)(y_width * .8 / 65536.0f * pulses.phi);
                                 if (indx > ystart && indx < yend) {
                                     data[n - tstart, indx - ystart] = amp;
                                 }
@@ -893,7 +893,7 @@ namespace Teddy {
             // time since the previous pulse.
             if (PRPD == 1) {
                 foreach (PD_Cycle data1 in Data.Data) {
-                    if (((PD_Data)Data).resolution == 8) {
+                    if (Data.resolution == 8) {
                         foreach (PD_Puls pulses in data1.Pulses) {
                             if (pulses.q > 0 && pulses.phi > 0) {
                                 // At 8-bit resolution q is used directly, so q = 10 lands in row
@@ -944,7 +944,7 @@ namespace Teddy {
                     // xpos is advanced by passed_cycles before the pulses of a cycle are read, so
                     // the pulses of consecutive cycles lie 20 ms apart.
                     xpos = xpos + data1.passed_cycles;
-                    if (((PD_Data)Data).resolution == 8) {
+                    if (Data.resolution == 8) {
                         foreach (PD_Puls pulses in data1.Pulses) {
                             if (pulses.q > 0 && pulses.phi > 0) {
                                 int amplitude = 255 - Math.Abs(pulses.q - Start);
@@ -1097,19 +1097,19 @@ namespace Teddy {
             magma = new System.Windows.Media.Color[256];
 
             for (int i = 0; i < 64; i++) {
-                magma[i] = System.Windows.Media.Color.FromRgb(255, (byte)(4 * i), (byte)(1 * i));
+                magma[i] = System.Windows.Media.Color.FromRgb(255, (byte)(4 * i), (byte)i);
             }
 
             for (int i = 0; i < 64; i++) {
-                magma[i + 64] = System.Windows.Media.Color.FromRgb((byte)(255 - 4 * i), 255, (byte)(63 - 1 * i));
+                magma[i + 64] = System.Windows.Media.Color.FromRgb((byte)(255 - 4 * i), 255, (byte)(63 - i));
             }
 
             for (int i = 0; i < 64; i++) {
-                magma[i + 128] = System.Windows.Media.Color.FromRgb((byte)(1 * i), 255, (byte)(4 * i));
+                magma[i + 128] = System.Windows.Media.Color.FromRgb((byte)i, 255, (byte)(4 * i));
             }
 
             for (int i = 0; i < 64; i++) {
-                magma[i + 192] = System.Windows.Media.Color.FromRgb((byte)(63 - 1 * i), (byte)(255 - 4 * i), 255);
+                magma[i + 192] = System.Windows.Media.Color.FromRgb((byte)(63 - i), (byte)(255 - 4 * i), 255);
             }
         }
     }

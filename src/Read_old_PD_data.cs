@@ -167,7 +167,7 @@ namespace Teddy
                     // A zero aliquote would make every charge zero, so the full scale alone is
                     // used instead.
                     if (Data.Calibration_factor_Charge == 0)
-                        Data.Calibration_factor_Charge = ladungs_voll_skala * 1;
+                        Data.Calibration_factor_Charge = ladungs_voll_skala;
                     br.ReadUInt16();//  Board_Aufbau->Funktion * 2 + 512,  8 Bit Addresse  1. Genaue Spannung, 2. Kurven Fenster, 4. Rohdata 
                     br.ReadUInt16();//  Board_Aufbau->UBereich + 256, 1. Geben Bereich!!!! von 0 - 100 that fuer jeden Kreis ???
 
@@ -175,7 +175,7 @@ namespace Teddy
                     ladungs_voll_skala = BitConverter.ToDouble(br.ReadBytes(8), 0);
                     Data.Calibration_factor_Voltage = ladungs_aliquote * ladungs_voll_skala / 1.414213;//aus macht Effektivwert
                     if (Data.Calibration_factor_Voltage == 0)
-                        Data.Calibration_factor_Voltage = (double)(0.7071070623732069);
+                        Data.Calibration_factor_Voltage = 0.7071070623732069;
                     Data.dB_Scale = true;
 
                 }
@@ -264,7 +264,7 @@ namespace Teddy
                                 case 2:
                                     sbyte q = br.ReadSByte();
                                     if (q < 0)
-                                        qQ = (ushort)(-1 * q);
+                                        qQ = (ushort)(-q);
                                     else
                                         qQ = (ushort)q;
                                     phil = br.ReadUInt16();
@@ -290,7 +290,7 @@ namespace Teddy
                         // Exponential average with weight 0.05. For example, from m = 100, a cycle
                         // at 120 gives 101. The first 100 cycles are skipped so that the start
                         // from zero does not set the extremes.
-                        m = 0.95 * m + 0.05 * ((double)pd_cycle.Voltage);
+                        m = 0.95 * m + 0.05 * pd_cycle.Voltage;
                         if (m > Data.Max_Voltage && counter_test > 100)
                             Data.Max_Voltage = m;
                         if (m < Data.Min_Voltage && counter_test > 100)
