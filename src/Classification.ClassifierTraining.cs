@@ -26,8 +26,6 @@ namespace Teddy
             // Daten einlesen
             DataFrame trainingData = DataFrame.LoadCsv(traingDataPath, separator: ';');
 
-            trainingData.Head(10);
-
             IDataView trainingDataView = trainingData;
 
 
@@ -221,12 +219,6 @@ namespace Teddy
                 var crossValidationResultsForAll = mlContext.MulticlassClassification.CrossValidate(trainingDataView, trainingPipeline, numberOfFolds: 5, labelColumnName: "Klasse");
                 var metrics = crossValidationResultsForAll.Select(x => x.Metrics);
 
-                // This picks the fold with the highest MicroAccuracy. On an empty sequence
-                // FirstOrDefault gives null, and IndexOf(null) then gives -1. Neither bestMetrics
-                // nor bestIndex is used below.
-                var bestMetrics = metrics.OrderByDescending(x => x.MicroAccuracy).FirstOrDefault();
-                int bestIndex = metrics.ToList().IndexOf(bestMetrics);
-
                 Console.WriteLine($"Average Data");
                 // These figures go to the console only. The window shows the averages drawn inside
                 // the Dispatcher block.
@@ -332,15 +324,6 @@ namespace Teddy
             myCanvas.Children.Clear();
            
 
-            // This label is built but never added to the canvas. All text goes through DrawLabel.
-            System.Windows.Controls.Label label = new System.Windows.Controls.Label
-            {
-                FontFamily = new FontFamily("Arial"),
-                FontSize = 16 * Math.Sqrt(h / 800),
-                FontWeight = FontWeights.Bold,
-                Foreground = Brushes.Black
-            };
-
             // u_relative is taken as a ratio to the inception voltage. For example, 1.25 gives
             // (1.25 - 1) * 100 = 25, shown as "25 % above PD inception voltage". At 1 or below,
             // only the title is drawn, moved to the centre.
@@ -357,9 +340,8 @@ namespace Teddy
             }
 
             int k = 0;
-            foreach (Class_Result res in result)
+            foreach (Class_Result b in result)
             {
-                Class_Result b = res;
 
                     // Bars start at 20% of the width. A Value of 0 still leaves a stub of 1% of
                     // the width, and a Value of 1 ends at 0.91 * w.

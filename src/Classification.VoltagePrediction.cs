@@ -440,17 +440,11 @@ namespace Teddy
             DataViewSchema modelSchema;
 
 
-            // rpath is already an absolute path under BaseDirectory\Data. Path.Combine returns a
-            // rooted second argument unchanged, so this gives the same path and does not nest
-            // "Data" twice.
-            string ml_path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", rpath);
-
-
             ModelHandler handler = new ModelHandler();
 
             // The model is loaded from disk on every call, so each prediction pays the full load
             // cost.
-            ITransformer trainedModel = handler.LoadModel(ml_path, out modelSchema);
+            ITransformer trainedModel = handler.LoadModel(rpath, out modelSchema);
 
 
             using var predEngine = mlContext.Model.CreatePredictionEngine<InputModel_Voltage, OutputModel_Voltage>(trainedModel);

@@ -67,10 +67,6 @@ namespace Teddy
 
                 // Load the CSV file into a DataFrame
               DataFrame df = DataFrame.LoadCsv(filePath, ';');
-     
-                // Head returns a new frame holding the first ten rows and leaves df whole, so
-                // training and cross-validation below always use every row of the file.
-                df.Head(10);
 
                 // Konvertieren Sie das DataFrame in IDataView
                 IDataView trainingDataView = df;
@@ -2093,8 +2089,6 @@ namespace Teddy
                 // same fold. metrics is a lazy Select over the finished fold results, and each
                 // Average below walks it again, which costs only five items.
                 var metrics = crossValidationResults.Select(x => x.Metrics);
-                var bestModelInfo = metrics.OrderByDescending(x => x.MeanAbsoluteError).FirstOrDefault();
-                int bestModelIndex = metrics.ToList().IndexOf(bestModelInfo);
 
                 // Goes only to the console and is visible only when the process has one attached.
                 // The figures on the canvas below are computed again from metrics and do not

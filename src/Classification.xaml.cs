@@ -192,8 +192,7 @@ namespace Teddy
                     final_scores[i] += scores_stufen[i, slice] / div;
                 }
 
-                  Class_Result BalkenDiagram_Punkt;
-                  BalkenDiagram_Punkt = new Class_Result();
+                Class_Result BalkenDiagram_Punkt = new Class_Result();
 
                 BalkenDiagram_Punkt.Value = final_scores[i];
                 BalkenDiagram_Punkt.LabelName = labelNames[i];

@@ -95,7 +95,7 @@ namespace Teddy
 
                 if (QU == true)
                 {
-                    var sp = QUPlot.Plot.Add.Scatter(temp_Voltage, temp_Charge);
+                    QUPlot.Plot.Add.Scatter(temp_Voltage, temp_Charge);
                 }
                 else
                 {
@@ -206,10 +206,9 @@ namespace Teddy
                 // after that the peak resets to the floor value.
                 if (CycleCount > ((j + 1) * step))
                 {
-                    var tempTime = CycleCount * 0.02;
                     Voltage[j] = tempVoltage;
                     Charge[j] = tempCharge;
-                    Time[j] = tempTime;
+                    Time[j] = CycleCount * 0.02;
                     j++;
                     if (Data.dB_Scale)
                         tempCharge = -80;

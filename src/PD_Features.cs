@@ -1,19 +1,6 @@
 using System;
 
 /// <summary>
-/// Each array here holds one element per cycle, as the reader fills them.
-/// </summary>
-public struct Cycle_Data
-{
-    public ushort[] pulse_number; // x[7]  stevilo impulzov v koraku
-    public ushort[] passed_cycles; // cycle passed when pulse 
-    public ushort[] q; //x[8] impulzov na korak
-
-    public ushort[] phi;//faza teh impulzov
-}
-
-
-/// <summary>
 /// The arrays are null until assigned, because default struct values give null array fields.
 /// </summary>
 public struct PD_Features

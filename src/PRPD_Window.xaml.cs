@@ -234,11 +234,6 @@ namespace Teddy {
             }
 
             myCanvas.Children.Clear();
-            System.Windows.Controls.Label label = new System.Windows.Controls.Label();
-            label.FontFamily = new System.Windows.Media.FontFamily("Arial");
-            label.FontSize = 16.0 * Math.Sqrt(y_width / 800);
-            label.FontWeight = System.Windows.FontWeights.Bold;
-            label.Foreground = System.Windows.Media.Brushes.Black;
 
             // Labels
             if (PRPD_Flag == 1) {
@@ -295,7 +290,6 @@ namespace Teddy {
                 double div2 = 0.75 * x_width / 360.0f;
                 for (int i = 0; i < 359; i++) {
                     System.Windows.Shapes.Line myLine = new System.Windows.Shapes.Line();
-                    myLine = new System.Windows.Shapes.Line();
                     myLine.Stroke = System.Windows.Media.Brushes.Blue;
                     myLine.StrokeThickness = 2;
 
@@ -596,12 +590,6 @@ namespace Teddy {
             myCanvas.Children.Add(image);
             Canvas.SetTop(image, y_width * 0.1);
             Canvas.SetLeft(image, x_width * 0.1);
-
-            System.Windows.Controls.Label label = new System.Windows.Controls.Label();
-            label.FontFamily = new System.Windows.Media.FontFamily("Arial");
-            label.FontSize = 16.0 * Math.Sqrt(y_width / 800);
-            label.FontWeight = System.Windows.FontWeights.Bold;
-            label.Foreground = System.Windows.Media.Brushes.Black;
 
             // Labels
             DrawLabel(0.045 * x_width, 0.05 * y_width, "Phase [degree]", 16, myCanvas); // y
@@ -1017,7 +1005,6 @@ namespace Teddy {
                 }
             }
 
-            Max = 0;
             for (int n = 0; n < 256; n++) {
                 for (int k = 0; k < 256; k++) {
                     if (PRPD_data[n, k] > Max) {
@@ -1035,7 +1022,6 @@ namespace Teddy {
         /// </summary>
         private double Max_Charge(PD_Data Data) {
             double Max = 0;
-            Max = 0;
             foreach (var data in Data.Data)
             {
                 foreach (var pulses in data.Pulses) {

@@ -218,18 +218,10 @@ namespace Teddy
                     {
                         test_file_actual_pulse += cycles_counter;//passed_cycles;
                         counter_test++;
-                        var curr_cycle = new Cycle_Data();
                         PD_Cycle pd_cycle = new PD_Cycle
                         {
                             Pulses = new List<PD_Puls>() //PD_Cyc is a list of sub class(PD_Puls) of PD
                         };
-
-                        curr_cycle.pulse_number = new ushort[1];
-                        curr_cycle.passed_cycles = new ushort[1];
-                        curr_cycle.passed_cycles[0] = cycles_counter;//passed_cycles;  //current cycles amount
-
-                        curr_cycle.pulse_number[0] = no_of_pulses_per_cycle;  //current pulses amount
-                                                                              //presence of pulse
 
                         ushort qQ = 0;
                         ushort phil = 0;
@@ -284,7 +276,7 @@ namespace Teddy
                         }
 
                         pd_cycle.No_Pulses = pd_cycle.Pulses.Count;
-                        pd_cycle.passed_cycles = curr_cycle.passed_cycles[0];//add cycle counter
+                        pd_cycle.passed_cycles = cycles_counter;//add cycle counter
                         pd_cycle.Voltage = curr_cycle_test_voltage;
                         Data.Data.Add(pd_cycle);//|| add act cycle to List(Pd) of instance PD
                         // Exponential average with weight 0.05. For example, from m = 100, a cycle
@@ -306,10 +298,6 @@ namespace Teddy
                 //*************************************************************************
                 //*************************************************************************
                 //*************************************************************************
-                br.Close();
-                fileStream.Close();
-                br.Dispose();
-                fileStream.Dispose();
                 Data.Name = fileName;
                 // With 100 cycles or fewer no average counted, so there is no minimum either.
                 if (counter_test <= 100) Data.Min_Voltage = 0;
