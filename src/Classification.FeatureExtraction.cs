@@ -123,11 +123,11 @@ namespace Teddy
 
         UInt64 last_pulse_time_div = 0, last_pulse_cycle = 0, diff_total_pulse_time, pulse_charge;
         uint pulse_time_div;
-        double mittelwertsumme, varianzsumme, maximum;
+        double mittelwertsumme, varianzsumme, anzahl;
 
         double Am_uMs_new = 2046.0, faktor_u=0.96,faktor_u1=0.04,normf1,normf2, norm_pulse, norm_dU_dPhi, norm_dU;
         UInt64 last_total_pulse_time = 0;
-        UInt64 i64;
+        UInt64 total_cycles;
 
         for (i = 0; i <= 360; i++)
         {
@@ -197,14 +197,14 @@ namespace Teddy
                 SpVariation = 0; te_muster.structur_type = 0; Segm = 1; // falls keine Spannungserhöhung Data enthalten wird !!!!!!!!!!
             }
 
-            i64 = 0;
+            total_cycles = 0;
             norm_pulse = 0;
             norm_dU_dPhi = 0;
             norm_dU = 0;
             winkelold = 0;
 
             foreach (PD_Cycle profile in Data.Data) {
-                i64 += profile.passed_cycles;
+                total_cycles += profile.passed_cycles;
                 if (profile.Voltage > 0) {
                     // Smooths the calibrated voltage with weight 0.3 on the new value. Records
                     // with voltage 0 or below keep the previous estimate.
@@ -287,7 +287,7 @@ namespace Teddy
                 }
                 // This is the number of cycles since the previous record. The extra cycles in a
                 // gap decay the averages with no new input, one factor of 0.96 per cycle.
-                spanne = (int)(i64 - last_total_pulse_time);
+                spanne = (int)(total_cycles - last_total_pulse_time);
                 for (k = 1; k < spanne; k++)
                 {
                     if( (Segm > 0) && (Segm <= 15))  te_muster.peri_per_stufe[Segm_index]++;
@@ -369,7 +369,7 @@ namespace Teddy
                     }
                     // Slot 0 accumulates gap lengths only when at least one cycle was skipped.
                     // Slots 1..7 form a histogram of the pulse count per cycle.
-                    if (last_total_pulse_time + 1 < i64) te_muster.ImpPeri[Segm_index, 0] += i64 - last_total_pulse_time;
+                    if (last_total_pulse_time + 1 < total_cycles) te_muster.ImpPeri[Segm_index, 0] += total_cycles - last_total_pulse_time;
                     if (zt == 0) { } // a cycle without charged pulses is not part of the histogram
                     else if (zt == 1) te_muster.ImpPeri[Segm_index, 1]++;
                     else if (zt < 4) te_muster.ImpPeri[Segm_index, 2]++;
@@ -399,7 +399,7 @@ namespace Teddy
                             // The time since the previous pulse is measured in phase units
                             // spanning cycles (65536 per cycle). The first pulse is measured from
                             // cycle 0, phase 0.
-                            diff_total_pulse_time = (i64 - last_pulse_cycle) * 65536 + profile.Pulses[k].phi - last_pulse_time_div;
+                            diff_total_pulse_time = (total_cycles - last_pulse_cycle) * 65536 + profile.Pulses[k].phi - last_pulse_time_div;
                             if (diff_total_pulse_time < 3277) te_muster.deltaT[Segm_index, 0]++;
                             else if (diff_total_pulse_time < 19661) te_muster.deltaT[Segm_index, 1]++;
                             else if (diff_total_pulse_time < 36045) te_muster.deltaT[Segm_index, 2]++;
@@ -408,7 +408,7 @@ namespace Teddy
                             else if (diff_total_pulse_time < 134349) te_muster.deltaT[Segm_index, 5]++;
                             else if (diff_total_pulse_time < 327680) te_muster.deltaT[Segm_index, 6]++;
                             else te_muster.deltaT[Segm_index, 7]++;
-                            last_pulse_cycle = i64;
+                            last_pulse_cycle = total_cycles;
                             last_pulse_time_div = profile.Pulses[k].phi;
                             // Pulse charges keep running sums of q and q squared, so the mean and
                             // standard deviation can be computed after the loop.
@@ -459,7 +459,7 @@ namespace Teddy
                         Segm_index = Segm + (stufe - 1) * 30 / 2 - 1;
                     }
                 }
-                last_total_pulse_time = i64;
+                last_total_pulse_time = total_cycles;
             }
             // With no voltage ramp, only slot 0 is finalized, as one step.
             if (SpVariation == 0) { te_muster.sp_stufen_ein = 1; te_muster.sp_stufen_aus = 0; } // Kein Spannungsanstieg ermittelbar
@@ -467,11 +467,11 @@ namespace Teddy
             if (te_muster.sp_stufen_aus > 15) te_muster.sp_stufen_aus = 15;
             cutoff = te_muster.sp_stufen_ein;
             for (i=0;i< cutoff;i++) { if(te_muster.AnzPuls[i] > 0) { 
-                       mittelwertsumme = te_muster.Mittelwert[i]; varianzsumme= te_muster.Streuung[i]; maximum = te_muster.AnzPuls[i];
+                       mittelwertsumme = te_muster.Mittelwert[i]; varianzsumme= te_muster.Streuung[i]; anzahl = te_muster.AnzPuls[i];
                        // Standard deviation is computed as sqrt((sum of q squared minus sum
                        // squared over n) / n). The UInt64 sums can wrap for very large or very
                        // many charges.
-                       te_muster.Mittelwert[i] = (UInt64)(mittelwertsumme/maximum) ; te_muster.Streuung[i] = (UInt64) Math.Sqrt((varianzsumme -  ( mittelwertsumme*mittelwertsumme/maximum))/maximum); 
+                       te_muster.Mittelwert[i] = (UInt64)(mittelwertsumme/anzahl) ; te_muster.Streuung[i] = (UInt64) Math.Sqrt((varianzsumme -  ( mittelwertsumme*mittelwertsumme/anzahl))/anzahl); 
                  }  else { te_muster.Mittelwert[i] = 0; te_muster.Streuung[i] = 0; }
             }
             cutoff = te_muster.sp_stufen_aus;
@@ -479,8 +479,8 @@ namespace Teddy
             {
                 if (te_muster.AnzPuls[i] > 0)
                 {
-                    mittelwertsumme = te_muster.Mittelwert[i]; varianzsumme = te_muster.Streuung[i]; maximum = te_muster.AnzPuls[i];
-                    te_muster.Mittelwert[i] = (UInt64)(mittelwertsumme / maximum); te_muster.Streuung[i] = (UInt64)Math.Sqrt((varianzsumme - (mittelwertsumme * mittelwertsumme / maximum)) / maximum);
+                    mittelwertsumme = te_muster.Mittelwert[i]; varianzsumme = te_muster.Streuung[i]; anzahl = te_muster.AnzPuls[i];
+                    te_muster.Mittelwert[i] = (UInt64)(mittelwertsumme / anzahl); te_muster.Streuung[i] = (UInt64)Math.Sqrt((varianzsumme - (mittelwertsumme * mittelwertsumme / anzahl)) / anzahl);
                 }
                 else { te_muster.Mittelwert[i] = 0; te_muster.Streuung[i] = 0; }
             }

@@ -2021,12 +2021,12 @@ namespace Teddy
                 ITransformer model = pipeline.Fit(trainingDataView);
 
                 // Modell speichern
-                var TraingModel = new Classification.ModelHandler();
+                var model_handler = new ModelHandler();
                 // In this mode Fit uses every row of the file, with nothing held back. The model
                 // is saved before it is evaluated, so the .zip is written even if evaluation or
                 // drawing fails afterwards. It is saved under ModelName, the same base name as the
                 // CSV it was trained on, so the model and its data stay paired.
-                TraingModel.SaveModel(model, ModelName, trainingDataView);
+                model_handler.SaveModel(model, ModelName, trainingDataView);
 
                 // Predictions erstellen
                 var predictions = model.Transform(trainingDataView);

@@ -180,7 +180,7 @@ namespace Teddy
             double[] final_scores = new double[labelNames.Count];
 
             // Array to store the final results
-            List<Class_Result> BalkenDiagram_DateninXYListeNachTime = new List<Class_Result>();
+            List<Class_Result> BalkenDiagram_Daten = new List<Class_Result>();
 
             // Each slice's score is divided by the step count, so final_scores[i] is the mean
             // score of class i over all steps. Example: scores 0.8 and 0.4 over 2 steps give 0.6.
@@ -197,13 +197,13 @@ namespace Teddy
                 BalkenDiagram_Punkt.Value = final_scores[i];
                 BalkenDiagram_Punkt.LabelName = labelNames[i];
 
-                BalkenDiagram_DateninXYListeNachTime.Add(BalkenDiagram_Punkt);
+                BalkenDiagram_Daten.Add(BalkenDiagram_Punkt);
             }
 
             // Sort this list descending to see the top class
-            BalkenDiagram_DateninXYListeNachTime.Sort((x, y) => y.Value.CompareTo(x.Value));
+            BalkenDiagram_Daten.Sort((x, y) => y.Value.CompareTo(x.Value));
 
-            barplott(BalkenDiagram_DateninXYListeNachTime, predicted_voltg);
+            barplott(BalkenDiagram_Daten, predicted_voltg);
         }
         #endregion
     }

@@ -113,8 +113,8 @@ namespace Teddy
                     QUPlot.Plot.Axes.Right.Label.Text = " U [kV]";
                     QUPlot.Plot.Axes.SetLimits(0, MaxTime, 0, max_Voltage, QUPlot.Plot.Axes.Bottom, QUPlot.Plot.Axes.Right);
                 }
-                var Ticksize = new PixelPadding(100, 100, 100, 50);
-                QUPlot.Plot.Layout.Fixed(Ticksize);
+                var padding = new PixelPadding(100, 100, 100, 50);
+                QUPlot.Plot.Layout.Fixed(padding);
                 QUPlot.Plot.Title("File: " + Data.Name + "    " + Data.Date);
                 QUPlot.Refresh();
             }

@@ -90,7 +90,7 @@ namespace Teddy
                 // Asynchronously read the list of lists from the file
                 try
                 {
-                    await Task.Run(() => ReadListOfListsFromFileAsync(Data, ofd.FileName));
+                    await Task.Run(() => ReadListOfListsFromFile(Data, ofd.FileName));
                 }
                 catch (Exception ex) { MessageBox.Show(ex.Message); }
 
@@ -107,7 +107,7 @@ namespace Teddy
         /// Only a null list is refused; an empty list is still written, as a header with a cycle
         /// count of zero.
         /// </summary>
-        public async void Save_file()
+        public void Save_file()
         {
             if (Data.Data != null)
             {
@@ -124,7 +124,7 @@ namespace Teddy
                     // Write the list of lists to the file
                     try
                     {
-                        WriteListOfListsToFileAsync(Data, sfd.FileName);
+                        WriteListOfListsToFile(Data, sfd.FileName);
                     }
                     catch (Exception ex) { MessageBox.Show(ex.Message); }
 
@@ -344,7 +344,7 @@ namespace Teddy
         /// Works out the voltage range before writing. Voltages of 2 or less, after calibration,
         /// are left out of the minimum. If no cycle is above 2, the minimum stays at 1000000.
         /// </summary>
-        private void WriteListOfListsToFileAsync(PD_Data Data, string filePath)
+        private void WriteListOfListsToFile(PD_Data Data, string filePath)
         {
             // Calculate meassurement Parameters:
             double max_val = 0;
@@ -380,7 +380,7 @@ namespace Teddy
                     if (Data.Date == null) { Data.Date = DateTime.Now.ToString(); }
                     writer.Write(Data.Date);
                     // Field order and types here define the file layout.
-                    // ReadListOfListsFromFileAsync reads them back in the same order, so both must
+                    // ReadListOfListsFromFile reads them back in the same order, so both must
                     // change together.
                     writer.Write(Data.Calibration_factor_Charge);
                     writer.Write(Data.Calibration_factor_Voltage);
@@ -421,7 +421,7 @@ namespace Teddy
         /// Replaces the contents of Data in place, so windows that hold the same object see the
         /// loaded set.
         /// </summary>
-        private void ReadListOfListsFromFileAsync(PD_Data Data, string filePath)
+        private void ReadListOfListsFromFile(PD_Data Data, string filePath)
         {
             using (FileStream fs = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.Read))
             {

@@ -15,7 +15,7 @@ namespace Teddy
             _da.dBisPushed = Properties.Settings.Default.dBuV_Unites;
             DataContext = _da;
         }
-        private void SaveButton_Checked_1(object sender, RoutedEventArgs e)
+        private void SaveButton_Click(object sender, RoutedEventArgs e)
         {
             // Only Save writes the setting; Exit closes and leaves the stored value unchanged.
             Properties.Settings.Default.dBuV_Unites = _da.dBisPushed;

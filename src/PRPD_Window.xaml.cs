@@ -15,7 +15,7 @@ namespace Teddy {
         private string Label;
         private string y_Label;
         private int ak_Phase;
-        private uint median;
+        private uint mittelwert;
         private uint streung;
         private double rate;
         private double stauchung;
@@ -48,7 +48,7 @@ namespace Teddy {
 
             this.SizeChanged += this.Window_SizeChanged;
 
-            // y_MAXf and the noise figures median and streung are computed here; the drawing code
+            // y_MAXf and the noise figures mittelwert and streung are computed here; the drawing code
             // shown does not read them.
             y_MAXf = Max_Charge(Data);
             Find_Noise_Level(Data);
@@ -404,9 +404,9 @@ namespace Teddy {
                 string str = "";
 
                 if (Mess_LogTyp < 11) {
-                    int Test = 1;
-                    while (Test < 1000000) {
-                        switch (Test) {
+                    int Ladung = 1;
+                    while (Ladung < 1000000) {
+                        switch (Ladung) {
                             case 1:
                                 str = "1pC";
                                 InkPerGrad = 1;
@@ -446,10 +446,10 @@ namespace Teddy {
                         // Log pC grid: the position is log10(q) * 0.25 - 0.14496 of the 80 %
                         // height, so 1 pC sits just below the lower edge and only values from 0 to
                         // 1 are drawn.
-                        if ((Math.Log10(Test) * 0.25 - 0.14496) > -0.001 && (Math.Log10(Test) * 0.25 - 0.14496) < 1.0) {
-                            DrawLine(x_width * 0.1f, y_width * (0.1 + ((Math.Log10(Test) * 0.25 - 0.14496)) * 0.8f), x_width / 10.0f + x_width * 0.75f, y_width * (0.1 + (Math.Log10(Test) * 0.25 - 0.14496) * 0.8), 1, myCanvas);
+                        if ((Math.Log10(Ladung) * 0.25 - 0.14496) > -0.001 && (Math.Log10(Ladung) * 0.25 - 0.14496) < 1.0) {
+                            DrawLine(x_width * 0.1f, y_width * (0.1 + ((Math.Log10(Ladung) * 0.25 - 0.14496)) * 0.8f), x_width / 10.0f + x_width * 0.75f, y_width * (0.1 + (Math.Log10(Ladung) * 0.25 - 0.14496) * 0.8), 1, myCanvas);
 
-                            switch (Test) {
+                            switch (Ladung) {
                                 case 1:
                                 case 10:
                                 case 100:
@@ -457,16 +457,16 @@ namespace Teddy {
                                 case 10_000:
                                 case 100_000:
                                 case 1_000_000:
-                                    DrawLine(x_width * 0.09, y_width * (0.1 + (Math.Log10(Test) * 0.25 - 0.14496) * 0.8), x_width / 10.0f + x_width * 0.75f, y_width * (0.1 + (Math.Log10(Test) * 0.25 - 0.14496) * 0.8), 2, myCanvas);
-                                    DrawLabel(0.05 * x_width, y_width * (0.83 - ((Math.Log10(Test) * 0.25 - 0.14496)) * 0.8), str, 16, myCanvas);
+                                    DrawLine(x_width * 0.09, y_width * (0.1 + (Math.Log10(Ladung) * 0.25 - 0.14496) * 0.8), x_width / 10.0f + x_width * 0.75f, y_width * (0.1 + (Math.Log10(Ladung) * 0.25 - 0.14496) * 0.8), 2, myCanvas);
+                                    DrawLabel(0.05 * x_width, y_width * (0.83 - ((Math.Log10(Ladung) * 0.25 - 0.14496)) * 0.8), str, 16, myCanvas);
                                     break;
                             }
                         }
 
                         DrawLine(x_width * 0.1, y_width * 0.1, x_width / 10.0f + x_width * 0.75f, y_width * 0.1, 1, myCanvas);
-                        // Test steps by the current decade, giving 1..9, 10..90 and so on; only
+                        // Ladung steps by the current decade, giving 1..9, 10..90 and so on; only
                         // exact powers of ten get a label.
-                        Test = Test + InkPerGrad;
+                        Ladung = Ladung + InkPerGrad;
                     }
                 }
             }
@@ -1037,13 +1037,13 @@ namespace Teddy {
         }
 
         /// <summary>
-        /// Computes the mean charge into median and a spread figure into streung; pulsecount is
+        /// Computes the mean charge into mittelwert and a spread figure into streung; pulsecount is
         /// raised to 1 so an empty record does not divide by zero.
         /// </summary>
         private void Find_Noise_Level(PD_Data Data) {
             UInt64[] noise_level = new UInt64[1000];
             UInt64 signal_charge = 0;
-            UInt64 Median_Value = 0;   //for Standard Deviation calculation
+            UInt64 charge_square_sum = 0;   //for Standard Deviation calculation
             UInt64 pulsecount = 0;
 
             for (int n = 0; n < 1000; n++) {
@@ -1055,7 +1055,7 @@ namespace Teddy {
                     if (pulses.q > 0 && pulses.phi > 0) {
                         pulsecount++;
                         signal_charge += (UInt64)Math.Abs(pulses.q);
-                        Median_Value += pulses.q * (UInt64)pulses.q;
+                        charge_square_sum += pulses.q * (UInt64)pulses.q;
                         int index = pulses.phi / 65;
                         if (index > 999) {
                             index = 999;
@@ -1071,8 +1071,8 @@ namespace Teddy {
                 pulsecount = 1;
             }
 
-            median = (UInt32)(signal_charge / pulsecount);
-            streung = (UInt32)Math.Sqrt(2 * (Median_Value - (signal_charge * signal_charge / pulsecount)) / pulsecount);
+            mittelwert = (UInt32)(signal_charge / pulsecount);
+            streung = (UInt32)Math.Sqrt(2 * (charge_square_sum - (signal_charge * signal_charge / pulsecount)) / pulsecount);
         }
 
         /// <summary>
