@@ -184,9 +184,9 @@ namespace Teddy
                     {
                         double q;
                         if (Data.resolution == 8)
-                            q = MathF.Pow(10, (float)(4.0 * puls.q / 256)) * Data.Calibration_factor_Charge;
+                            q = MathF.Pow(10, (float)(Constants.LOGARITHMIC_DECADES * puls.q / 256)) * Data.Calibration_factor_Charge;
                         else
-                            q = MathF.Pow(10, (float)(4.0 * puls.q / 4096)) * Data.Calibration_factor_Charge;
+                            q = MathF.Pow(10, (float)(Constants.LOGARITHMIC_DECADES * puls.q / 4096)) * Data.Calibration_factor_Charge;
                         if (q > 0)
                         {
                             if (q > tempCharge)

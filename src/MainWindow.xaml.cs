@@ -42,7 +42,7 @@ namespace Teddy
 
             Data.resolution = 12;
 
-            Data.LOGARITHMIC_DECADES = 4;
+            Data.LOGARITHMIC_DECADES = Constants.LOGARITHMIC_DECADES;
             Data.TE_Einsatz = 0;
             Data.TE_Aussatz = 0;
             Data.Max_Voltage = 0;

@@ -623,7 +623,7 @@ namespace Teddy {
                 for (int i = 0; i < 11; i++) {
                     // The colours follow the amplitude, which spans four decades of charge as in
                     // the Q(t) diagram, so the top of the legend is 10000 times the calibration.
-                    double num = Data.Calibration_factor_Charge * Math.Pow(10, 4.0 * i / 10.0);
+                    double num = Data.Calibration_factor_Charge * Math.Pow(10, Constants.LOGARITHMIC_DECADES * i / 10.0);
                     string str = num.ToString("N2");
                     DrawLabel(x_width * 0.93, y_width * (0.8 - (i + 0.3) / 10.0 * 0.6), str, 12, myCanvas);
                 }
